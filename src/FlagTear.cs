@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FlagTear : MonoBehaviour {
+	
+	public void Tear() {
+		Destroy(gameObject);
+	}
+}
