@@ -48,6 +48,7 @@ public class GameTests {
 		text = text.Substring(text.IndexOf(' ') + 1);
 		Assert.Equal(("_" + text, true), (p.displayText, p.gunshotSound.isPlaying));
 		Frame("_");
+		Assert.Equal(text, p.text);
 		Frame(text);
 		Assert.NotEmpty(p.text);
 	}
@@ -128,9 +129,9 @@ public class GameTests {
 		Player p = Start();
 		foreach (var (click, paused) in new[] { (0, true), (2, false), (0, true), (0, false), (0, true) }) {
 			Frame("", click, click > 0 ? 0 : KeyCode.Escape);
-			Assert.Equal((paused, paused), (p.paused, Time.timeScale == 0));
+			Assert.Equal((paused, paused, !paused), (p.paused, Time.timeScale == 0, Screen.lockCursor || click > 0));
 		}
-		Assert.Equal((false, "Paused Game"), (Screen.lockCursor, GUI.lines[0]));
+		Assert.Equal("Paused Game", GUI.lines[0]);
 		Frame("", 1);
 		Assert.Equal(0, Application.levelToLoad);
 	}
