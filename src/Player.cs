@@ -39,7 +39,7 @@ public class Player : Mover {
 		// load a text
 		TextAsset txt = Resources.Load("text") as TextAsset;
 		string s = txt.text;
-		string[] array = s.Split('\n');
+		string[] array = s.Split(new[] {'\r', '\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 
 		// get a random element of the array
 		text = array[Random.Range(0,array.Length)];

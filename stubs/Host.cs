@@ -1,6 +1,5 @@
 // The host, doing the Unity engine's part: it builds a level, runs it frame by frame and shows what the game draws.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -50,7 +49,7 @@ public static class Host {
 		// the zombies come along the line of sight; the flag stands off it
 		PathNode near = new(), far = new() { nextNodes = new[] { near } };
 		Spawner spawner = new() { budget = 4, spawnInterval = 4, firstNodes = new[] { far }, spawnClasses = new[] { Zombie("Zombie", 1.5f), Zombie("Runner", 3) } };
-		GameObject.scene = new List<GameObject> { new GameObject("Light", default, new Light(), new ShadowEnabler()),
+		GameObject.scene = new() { new GameObject("Light", default, new Light(), new ShadowEnabler()),
 			new GameObject("Player", default, player, player.camera = new Camera(), player.gunshotSound = new AudioSource(), new Highscore()) { tag = "Player" },
 			new GameObject("Flag", new(4, 0, 12), new FlagTear(), new Renderer()) { layer = 9 },
 			new GameObject("Node", new(0, 0, 20), far), new GameObject("Node", new(0, 0, 3), near), new GameObject("Spawner", new(0, 0, 35), spawner) };
@@ -59,7 +58,6 @@ public static class Host {
 		Send("Start");
 	}
 
-	// one engine frame; it touches no console
 	public static void Frame() {
 		Time.deltaTime = 0.05f * Time.timeScale;
 		Time.time += Time.deltaTime;

@@ -36,11 +36,11 @@ public class GameTests {
 	[Fact]
 	public void TypingShootsAndTrimsTheText() {
 		Player p = Start(0);
-		for (int i = 0; i < 30; i++) {
-			p.LoadAText();
-			Assert.DoesNotMatch("[,.?!'()A-Z]", p.text);
-		}
-		string text = p.text;
+		string file = "Resources/text.txt", lines = File.ReadAllText(file);
+		File.WriteAllText(file, "\r\nGo on, (now)!?'.\r\n");
+		p.LoadAText();
+		File.WriteAllText(file, lines);
+		string text = "go on now";
 		Frame("#");
 		Assert.Equal((text, false), (p.text, p.gunshotSound.isPlaying));
 		Frame(text.Remove(1));
