@@ -87,7 +87,7 @@ public class Spawner : MonoBehaviour {
 			enemy.player = player;
 			
 			// choose a random path to start with to give our enemy as several different options for reaching the player
-			PathNode startNode = firstNodes[Random.Range(0, firstNodes.Length)] as PathNode;
+			PathNode startNode = firstNodes[Random.Range(0, firstNodes.Length)];
 			enemy.currentNode = startNode.transform;
 			enemy.currentPathNode = startNode;
 			
