@@ -36,7 +36,7 @@ public class GameTests {
 	[Fact]
 	public void TypingShootsAndTrimsTheText() {
 		Player p = Start(0);
-		string file = "Resources/text.txt", lines = File.ReadAllText(file);
+		string file = System.AppContext.BaseDirectory + "Resources/text.txt", lines = File.ReadAllText(file);
 		File.WriteAllText(file, "\r\nGo on, (now)!?'.\r\n");
 		p.LoadAText();
 		File.WriteAllText(file, lines);
